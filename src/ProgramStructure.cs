@@ -1,0 +1,7 @@
+namespace Core {
+    internal struct ProgramStructure {
+        internal ProgramOneFirst ProgramOneFirst;
+
+        internal ProgramTwoSecond ProgramTwoSecond;
+    }
+}

@@ -61,12 +61,13 @@ namespace Core {
         [Fact]
         public void ValueKeysPlayAddOneMultiplyByTwoAndPowerBySelf() {
             Assert.Contains("Hello, you value is: 16", Run("errtyq"));
+            Assert.Contains("Hello, you value is: 4", Run("rtyq"));
         }
 
         [Fact]
         public void AppendWritesTheValueAsFourBytes() {
-            Run("eruruq");
-            Assert.Equal(new byte[] { 1, 0, 0, 0, 2, 0, 0, 0 }, File.ReadAllBytes(CurrentFilename));
+            Run("ueruruq");
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }, File.ReadAllBytes(CurrentFilename));
         }
 
         [Fact]

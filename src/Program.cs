@@ -15,26 +15,26 @@ namespace Core {
 
         internal static ProgramStructure ForgeProgramStructure() {
             ProgramStructure programStructure = default(ProgramStructure);
-            programStructure = OneFirst(programStructure);
-            programStructure = TwoSecond(programStructure);
-            programStructure = ThreeThird(programStructure);
+            programStructure = FindPaths(programStructure);
+            programStructure = CreateFiles(programStructure);
+            programStructure = ShowMenu(programStructure);
             return programStructure;
         }
 
-        internal static ProgramStructure OneFirst(ProgramStructure programStructure) {
+        internal static ProgramStructure FindPaths(ProgramStructure programStructure) {
             string mainModuleFilename = Process.GetCurrentProcess().MainModule.FileName;
             string directoryParentFilename = Directory.GetParent(mainModuleFilename).FullName;
             string filenameWithoutExtension = Path.GetFileNameWithoutExtension(mainModuleFilename);
             string currentDirectory = Path.Combine(directoryParentFilename, filenameWithoutExtension);
             string currentFilename = Path.Combine(currentDirectory, filenameWithoutExtension);
             currentFilename = Path.ChangeExtension(currentFilename, "txt");
-            programStructure.ProgramOneFirst = new ProgramOneFirst(currentDirectory, currentFilename);
+            programStructure.ProgramPaths = new ProgramPaths(currentDirectory, currentFilename);
             return programStructure;
         }
 
-        internal static ProgramStructure TwoSecond(ProgramStructure programStructure) {
-            string currentDirectory = programStructure.ProgramOneFirst.CurrentDirectory;
-            string currentFilename = programStructure.ProgramOneFirst.CurrentFilename;
+        internal static ProgramStructure CreateFiles(ProgramStructure programStructure) {
+            string currentDirectory = programStructure.ProgramPaths.CurrentDirectory;
+            string currentFilename = programStructure.ProgramPaths.CurrentFilename;
             DirectoryInfo directoryInfo = default(DirectoryInfo);
             if (!Directory.Exists(currentDirectory)) {
                 directoryInfo = Directory.CreateDirectory(currentDirectory);
@@ -49,11 +49,11 @@ namespace Core {
             }
             fileStream.Close();
             fileStream.Dispose();
-            programStructure.ProgramTwoSecond = new ProgramTwoSecond(directoryInfo, fileStream);
+            programStructure.ProgramFiles = new ProgramFiles(directoryInfo, fileStream);
             return programStructure;
         }
 
-        internal static ProgramStructure ThreeThird(ProgramStructure programStructure) {
+        internal static ProgramStructure ShowMenu(ProgramStructure programStructure) {
             Console.BackgroundColor = ConsoleColor.Blue;
             Console.ForegroundColor = ConsoleColor.Yellow;
             Console.CursorVisible = false;
@@ -106,7 +106,7 @@ namespace Core {
                     (Builder as StringBuilder).Insert(0, '\t' + "value was powered by self" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.U) {
-                    string currentFilename = programStructure.ProgramOneFirst.CurrentFilename;
+                    string currentFilename = programStructure.ProgramPaths.CurrentFilename;
                     using (FileStream fileStream = File.OpenWrite(currentFilename)) {
                         fileStream.Seek(0, SeekOrigin.End);
                         using (MemoryStream memoryStream = new MemoryStream(4)) {
@@ -129,7 +129,7 @@ namespace Core {
                     (Builder as StringBuilder).Insert(0, '\t' + "value was written to file" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.I) {
-                    string currentDirectory = programStructure.ProgramOneFirst.CurrentDirectory;
+                    string currentDirectory = programStructure.ProgramPaths.CurrentDirectory;
                     ProcessStartInfo processStartInfo = new ProcessStartInfo(arguments: currentDirectory, fileName: "explorer");
                     Process processStart = new Process();
                     processStart.StartInfo = processStartInfo;
@@ -143,7 +143,7 @@ namespace Core {
                     (Builder as StringBuilder).Insert(0, '\t' + "explorer was requested" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.O) {
-                    string currentFilename = programStructure.ProgramOneFirst.CurrentFilename;
+                    string currentFilename = programStructure.ProgramPaths.CurrentFilename;
                     using (FileStream fileStream = File.Open(currentFilename, FileMode.Open)) {
                         fileStream.SetLength(0);
                         fileStream.Close();

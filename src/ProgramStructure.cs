@@ -1,7 +1,7 @@
 namespace Core {
     internal struct ProgramStructure {
-        internal ProgramOneFirst ProgramOneFirst;
+        internal ProgramPaths ProgramPaths;
 
-        internal ProgramTwoSecond ProgramTwoSecond;
+        internal ProgramFiles ProgramFiles;
     }
 }

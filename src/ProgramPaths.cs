@@ -1,15 +1,15 @@
 namespace Core {
-    internal class ProgramOneFirst {
+    internal class ProgramPaths {
         internal string CurrentDirectory = default(string);
 
         internal string CurrentFilename = default(string);
 
-        internal ProgramOneFirst(string currentDirectory, string currentFilename) {
+        internal ProgramPaths(string currentDirectory, string currentFilename) {
             CurrentDirectory = currentDirectory;
             CurrentFilename = currentFilename;
         }
 
-        ~ProgramOneFirst() {
+        ~ProgramPaths() {
         }
     }
 }

@@ -1,17 +1,17 @@
 using System.IO;
 
 namespace Core {
-    internal class ProgramTwoSecond {
+    internal class ProgramFiles {
         internal DirectoryInfo DirectoryInfo = default(DirectoryInfo);
 
         internal FileStream FileStream = default(FileStream);
 
-        internal ProgramTwoSecond(DirectoryInfo directoryInfo, FileStream fileStream) {
+        internal ProgramFiles(DirectoryInfo directoryInfo, FileStream fileStream) {
             DirectoryInfo = directoryInfo;
             FileStream = fileStream;
         }
 
-        ~ProgramTwoSecond() {
+        ~ProgramFiles() {
         }
     }
 }

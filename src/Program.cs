@@ -23,9 +23,9 @@ namespace Core {
 
         internal static ProgramStructure FindPaths(ProgramStructure programStructure) {
             string mainModuleFilename = Process.GetCurrentProcess().MainModule.FileName;
-            string directoryParentFilename = Directory.GetParent(mainModuleFilename).FullName;
+            string parentDirectory = Directory.GetParent(mainModuleFilename).FullName;
             string filenameWithoutExtension = Path.GetFileNameWithoutExtension(mainModuleFilename);
-            string currentDirectory = Path.Combine(directoryParentFilename, filenameWithoutExtension);
+            string currentDirectory = Path.Combine(parentDirectory, filenameWithoutExtension);
             string currentFilename = Path.Combine(currentDirectory, filenameWithoutExtension);
             currentFilename = Path.ChangeExtension(currentFilename, "txt");
             programStructure.ProgramPaths = new ProgramPaths(currentDirectory, currentFilename);
@@ -156,15 +156,15 @@ namespace Core {
                     int lastIndex = logArray.Length - 1;
                     string[] logShort = new string[lastIndex];
                     Array.Copy(logArray, logShort, lastIndex);
-                    string LogArrayFixed = string.Join("\n", logShort);
-                    Builder = new StringBuilder(LogArrayFixed);
+                    string logFixed = string.Join("\n", logShort);
+                    Builder = new StringBuilder(logFixed);
                 }
             }
             return programStructure;
         }
 
-        internal static void Main(params string[] array_ARGUMENT) {
-            ArgumentArray = array_ARGUMENT;
+        internal static void Main(params string[] args) {
+            ArgumentArray = args;
             ForgeProgramStructure();
         }
     }

@@ -9,7 +9,7 @@ namespace Core {
     internal class Program {
         internal static object Value = default(object);
 
-        internal static object Builder = default(object);
+        internal static StringBuilder Builder = default(StringBuilder);
 
         internal static string[] ArgumentArray = default(string[]);
 
@@ -90,20 +90,20 @@ namespace Core {
 
                 if (consoleKeyInfo.Key == ConsoleKey.E) {
                     Value = 0;
-                    (Builder as StringBuilder).Insert(0, '\t' + "value was set to zero" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "value was set to zero" + Console.Out.NewLine);
                 }
 
                 if (consoleKeyInfo.Key == ConsoleKey.R) {
                     Value = (int)(Value ?? 0) + 1;
-                    (Builder as StringBuilder).Insert(0, '\t' + "value was incremented by one" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "value was incremented by one" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.T) {
                     Value = (int)(Value ?? 0) * 2;
-                    (Builder as StringBuilder).Insert(0, '\t' + "value was multiplied by two" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "value was multiplied by two" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.Y) {
                     Value = (int)(Value ?? 0) * (int)(Value ?? 0);
-                    (Builder as StringBuilder).Insert(0, '\t' + "value was powered by self" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "value was powered by self" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.U) {
                     string currentFilename = programStructure.ProgramPaths.CurrentFilename;
@@ -126,7 +126,7 @@ namespace Core {
                         fileStream.Dispose();
                     }
 
-                    (Builder as StringBuilder).Insert(0, '\t' + "value was written to file" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "value was written to file" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.I) {
                     string currentDirectory = programStructure.ProgramPaths.CurrentDirectory;
@@ -140,7 +140,7 @@ namespace Core {
                         processStart.Close();
                         processStart.Dispose();
                     }
-                    (Builder as StringBuilder).Insert(0, '\t' + "explorer was requested" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "explorer was requested" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.O) {
                     string currentFilename = programStructure.ProgramPaths.CurrentFilename;
@@ -149,7 +149,7 @@ namespace Core {
                         fileStream.Close();
                         fileStream.Dispose();
                     }
-                    (Builder as StringBuilder).Insert(0, '\t' + "file was flushed" + Console.Out.NewLine);
+                    Builder.Insert(0, '\t' + "file was flushed" + Console.Out.NewLine);
                 }
                 string[] logArray = Builder.ToString().Split(new string[] { "\n" }, StringSplitOptions.None);
                 if (logArray.Length == 11) {

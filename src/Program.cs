@@ -7,7 +7,7 @@ using ConsoleColor = System.ConsoleColor;
 
 namespace Core {
     internal class Program {
-        internal static object Value = default(object);
+        internal static int? Value = default(int?);
 
         internal static StringBuilder Builder = default(StringBuilder);
 
@@ -94,15 +94,15 @@ namespace Core {
                 }
 
                 if (consoleKeyInfo.Key == ConsoleKey.R) {
-                    Value = (int)(Value ?? 0) + 1;
+                    Value = (Value ?? 0) + 1;
                     Builder.Insert(0, '\t' + "value was incremented by one" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.T) {
-                    Value = (int)(Value ?? 0) * 2;
+                    Value = (Value ?? 0) * 2;
                     Builder.Insert(0, '\t' + "value was multiplied by two" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.Y) {
-                    Value = (int)(Value ?? 0) * (int)(Value ?? 0);
+                    Value = (Value ?? 0) * (Value ?? 0);
                     Builder.Insert(0, '\t' + "value was powered by self" + Console.Out.NewLine);
                 }
                 if (consoleKeyInfo.Key == ConsoleKey.U) {
@@ -112,7 +112,7 @@ namespace Core {
                         using (MemoryStream memoryStream = new MemoryStream(4)) {
                             byte[] bytes;
                             using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream)) {
-                                binaryWriter.Write((int)(Value ?? 0));
+                                binaryWriter.Write(Value ?? 0);
                                 binaryWriter.Close();
                                 binaryWriter.Dispose();
                             }

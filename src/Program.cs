@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 
-using ConsoleColor = System.ConsoleColor;
-
 namespace Core {
     internal class Program {
         internal static int? Value = default(int?);
@@ -60,7 +58,7 @@ namespace Core {
             Builder = new StringBuilder();
             while (true) {
                 Console.Clear();
-                string stringToWrite = string.Join('\n'.ToString(), new string[]{
+                string stringToWrite = string.Join("\n", new string[]{
                     string.Empty,
                     string.Empty + '\t' + string.Format("Hello, you value is: {0}", Value),
                     string.Empty,
